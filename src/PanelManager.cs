@@ -607,7 +607,7 @@ public class PanelManager : Singleton<PanelManager>
 	/** 
 	 * @brief オブジェクトが配置された場合の処理
 	 */
-	public void PutObject(int index, Position pos, GameObject obj, System.Action cb)
+	public void PutObject(int index, Position pos, GameObject obj, System.Action cb = null)
 	{
 		Panel[index].num--;
 		_PutList.Add( new PutData(index, pos, obj, cb) );

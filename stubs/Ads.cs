@@ -1,0 +1,89 @@
+// Stand-ins for the game's ad wrappers (banner, half banner, interstitial, rectangles, game ad) and
+// the Adstir video ad: no ad network here, each prints what it was asked as "ad: ...".
+using System;
+using UnityEngine;
+
+public static class AdBanner
+{
+	public static void Show() { Console.WriteLine("ad: banner show"); }
+	public static void Hide() { Console.WriteLine("ad: banner hide"); }
+}
+
+public static class AdHalfBanner
+{
+	public static void Show() { Console.WriteLine("ad: half banner show"); }
+	public static void Hide() { Console.WriteLine("ad: half banner hide"); }
+}
+
+public static class AdInterstitial
+{
+	public enum Type { Default, Admob }
+	public static void Show(Type type) { Console.WriteLine("ad: interstitial " + type); }
+}
+
+public static class AdRectangle
+{
+	public enum AdType { Clear }
+	public static void Show(AdType type) { Console.WriteLine("ad: rectangle show " + type); }
+	public static void Hide() { Console.WriteLine("ad: rectangle hide"); }
+}
+
+public static class AdRectangleADG
+{
+	public enum AdType { Common, Movie, Loading }
+	public static void Show(AdType type) { Console.WriteLine("ad: ADG rectangle show " + type); }
+	public static void Hide() { Console.WriteLine("ad: ADG rectangle hide"); }
+}
+
+public static class AdGame
+{
+	public static void Show() { Console.WriteLine("ad: game show"); }
+	public static void Hide() { Console.WriteLine("ad: game hide"); }
+}
+
+/// <summary>
+/// The video ad: Load marks an ad loaded and answers CB_Load; Show plays it to the end and answers
+/// CB_Start, CB_Complete and CB_Close, each sent to Obj.
+/// </summary>
+public class AdstirManager : Singleton<AdstirManager>
+{
+	public GameObject Obj { get; set; }
+	public bool IsLoad { get; private set; }
+
+	public void Load()
+	{
+		Console.WriteLine("ad: video load");
+		IsLoad = true;
+		Send("CB_Load");
+	}
+
+	public void Show()
+	{
+		Console.WriteLine("ad: video show");
+		IsLoad = false;
+		Send("CB_Start");
+		Console.WriteLine("ad: video watched");
+		Send("CB_Complete");
+		Send("CB_Close");
+	}
+
+	private void Send(string method)
+	{
+		if (Obj != null) Obj.SendMessage(method);
+	}
+}
+
+namespace NendUnityPlugin.AD
+{
+	/// <summary>The interstitial SDK's object: Instance is set in Awake and kept across scenes.</summary>
+	public class NendAdInterstitial : MonoBehaviour
+	{
+		public static NendAdInterstitial Instance { get; private set; }
+
+		private void Awake()
+		{
+			Instance = this;
+			DontDestroyOnLoad(gameObject);
+		}
+	}
+}
