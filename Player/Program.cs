@@ -51,9 +51,27 @@ public static class Program
 		return args.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
 	}
 
+	/// <summary>A path of names from a root; "name[N]" is the N-th (from 1) of the children so named.</summary>
+	private static GameObject Find(string path)
+	{
+		Transform found = null;
+		foreach (string part in path.Split('/')) {
+			string name = part;
+			int n = 1, open = part.LastIndexOf('[');
+			if (open > 0 && part.EndsWith("]")) {
+				name = part.Substring(0, open);
+				n = int.Parse(part.Substring(open + 1, part.Length - open - 2));
+			}
+			var list = found == null ? PlayerLoop.Live().Where(g => g.transform.parent == null).Select(g => g.transform) : found.Cast<Transform>();
+			found = list.Where(t => t.name == name).Skip(n - 1).FirstOrDefault();
+			if (found == null) return null;
+		}
+		return found.gameObject;
+	}
+
 	private static GameObject OnScreen(string path)
 	{
-		GameObject go = GameObject.Find(path);
+		GameObject go = Find(path);
 		if (go == null || !go.activeInHierarchy) Console.WriteLine("error: " + path + " is not on the screen");
 		return go != null && go.activeInHierarchy ? go : null;
 	}
@@ -162,7 +180,7 @@ public static class Program
 	private static void Inspector(string args)
 	{
 		string[] parts = args.Split(new[] { ' ' }, 2);
-		GameObject go = GameObject.Find(parts[0]);
+		GameObject go = Find(parts[0]);
 		if (go == null) {
 			Console.WriteLine("error: no object " + parts[0]);
 			return;
@@ -180,7 +198,12 @@ public static class Program
 		GUI.ClickLabel = null;
 	}
 
-	private static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+	private static string PathOf(Transform t)
+	{
+		if (t.parent == null) return t.name;
+		var same = t.parent.Cast<Transform>().Where(c => c.name == t.name).ToList();
+		return PathOf(t.parent) + "/" + t.name + (same.Count > 1 ? "[" + (same.IndexOf(t) + 1) + "]" : "");
+	}
 
 	private static string Xyz(Vector3 v) { return string.Format("({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z); }
 
@@ -195,6 +218,8 @@ public static class Program
 		foreach (GameObject go in live) {
 			Text text = go.GetComponent<Text>();
 			if (text != null && !string.IsNullOrEmpty(text.text)) Console.WriteLine("text: {0} = {1}", PathOf(go.transform), text.text.Replace("\n", "\\n"));
+			Image image = go.GetComponent<Image>();
+			if (image != null && image.sprite != null) Console.WriteLine("image: {0} {1}x{2}", PathOf(go.transform), image.sprite.texture.width, image.sprite.texture.height);
 			Button button = go.GetComponent<Button>();
 			if (button != null) Console.WriteLine("button: {0} {1}", PathOf(go.transform), button.interactable ? "on" : "off");
 		}

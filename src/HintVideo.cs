@@ -17,6 +17,7 @@ public class HintVideo : PopupBase
 	Hint _Hint;
 	Share _Share;
 	bool _IsLoadWait;
+	IEnumerator _WaitLoad;
 
 	//---
 
@@ -86,7 +87,8 @@ public class HintVideo : PopupBase
 			//再読み込み
 			Singleton<AdstirManager>.Instance.Load();
 			_IsLoadWait = true;
-			StartCoroutine(WaitLoadVideo());
+			_WaitLoad = WaitLoadVideo();
+			StartCoroutine(_WaitLoad);
 		}
 		Singleton<SoundManager>.Instance.PlaySe(SoundManager.Se.Decide);
 
@@ -175,9 +177,8 @@ public class HintVideo : PopupBase
 	{
 		if (_IsLoadWait) {
 			_IsLoadWait = false;
-			// StopCoroutine is given a new enumerator here, so the running wait may go on; since
-			// _IsLoadWait is now false, its loop still ends on the next frame.
-			StopCoroutine(WaitLoadVideo());
+			// The running wait is stopped, so the hint opens only when the video completes.
+			StopCoroutine(_WaitLoad);
 			Singleton<AdstirManager>.Instance.Show();
 		}
 	}

@@ -12,7 +12,7 @@ public class Top : MonoBehaviour {
 	}
 	void Start () {
 		// フェードインを実行
-		if( Singleton<FadeManager>.Instance.IsFade() ){
+		if( !Singleton<FadeManager>.Instance.IsFade() ){
 			Singleton<FadeManager>.Instance.BlackIn(
 				0.5F,
 				()=>{

@@ -1,6 +1,7 @@
 // Stand-ins for the game's ad wrappers (banner, half banner, interstitial, rectangles, game ad) and
 // the Adstir video ad: no ad network here, each prints what it was asked as "ad: ...".
 using System;
+using System.Collections;
 using UnityEngine;
 
 public static class AdBanner
@@ -42,8 +43,8 @@ public static class AdGame
 }
 
 /// <summary>
-/// The video ad: Load marks an ad loaded and answers CB_Load; Show plays it to the end and answers
-/// CB_Start, CB_Complete and CB_Close, each sent to Obj.
+/// The video ad: Load marks an ad loaded in the next frame and answers CB_Load; Show plays a 3 second video to the end,
+/// answering CB_Start, then CB_Complete and CB_Close, each sent to Obj.
 /// </summary>
 public class AdstirManager : Singleton<AdstirManager>
 {
@@ -53,6 +54,12 @@ public class AdstirManager : Singleton<AdstirManager>
 	public void Load()
 	{
 		Console.WriteLine("ad: video load");
+		StartCoroutine(Loaded());
+	}
+
+	private IEnumerator Loaded()
+	{
+		yield return null;
 		IsLoad = true;
 		Send("CB_Load");
 	}
@@ -61,7 +68,13 @@ public class AdstirManager : Singleton<AdstirManager>
 	{
 		Console.WriteLine("ad: video show");
 		IsLoad = false;
+		StartCoroutine(Play());
+	}
+
+	private IEnumerator Play()
+	{
 		Send("CB_Start");
+		for (float t = 0; t < 3; t += Time.deltaTime) yield return null;
 		Console.WriteLine("ad: video watched");
 		Send("CB_Complete");
 		Send("CB_Close");
