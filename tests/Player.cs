@@ -54,11 +54,13 @@ public sealed class Player : IDisposable
 	/// <summary>From the title through stage select into stage n, past the loading screen.</summary>
 	public static string[] Enter(int n, string state = "close")
 	{
-		return new[] {
+		var c = new System.Collections.Generic.List<string> {
 			"tap 10 10", "wait 1.5",
 			string.Format("press Canvas/Scroll/Content/StageSelectButton(Clone)[{0}]/{1}", n, state),
 			"press Canvas/Confirm/Yes", "wait 6.5", "press Canvas/Popup/Loading/Play", "wait 1",
 		};
+		if (Define.GimmickTutorialStageNo.Contains(n)) c.Add("press Canvas/Popup/Gimmick/Close");
+		return c.ToArray();
 	}
 
 	/// <summary>Lays a part: picks its panel (unless it is still picked), taps the cell, then the
