@@ -219,7 +219,11 @@ public static class Program
 			Text text = go.GetComponent<Text>();
 			if (text != null && !string.IsNullOrEmpty(text.text)) Console.WriteLine("text: {0} = {1}", PathOf(go.transform), text.text.Replace("\n", "\\n"));
 			Image image = go.GetComponent<Image>();
-			if (image != null && image.sprite != null) Console.WriteLine("image: {0} {1}x{2}", PathOf(go.transform), image.sprite.texture.width, image.sprite.texture.height);
+			if (image != null) {
+				Console.WriteLine("image: {0}{1}{2}", PathOf(go.transform),
+					image.sprite != null ? string.Format(" {0}x{1}", image.sprite.texture.width, image.sprite.texture.height) : "",
+					image.color.a < 1 ? " dimmed" : "");
+			}
 			Button button = go.GetComponent<Button>();
 			if (button != null) Console.WriteLine("button: {0} {1}", PathOf(go.transform), button.interactable ? "on" : "off");
 		}

@@ -188,7 +188,7 @@ public static class Scenes
 			events.eventPointerExit.AddListener(parts.OnPointerExit);
 			Label(panel, "num");
 			Add<Image>(Go("mesh", panel));
-			Hidden("cursor", panel);
+			Add<Image>(Hidden("cursor", panel));
 		}
 
 		GameObject menu = Go("Menu", canvas);

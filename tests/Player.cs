@@ -82,6 +82,13 @@ public sealed class Player : IDisposable
 		return parts.SelectMany(p => p is string s ? new[] { s } : (string[])p).ToArray();
 	}
 
+	/// <summary>Where the (not ghost) cube of a screen stands: x, y, z.</summary>
+	public static float[] Cube(string[] screen)
+	{
+		string line = screen.First(l => l.StartsWith("cube: ("));
+		return line.Substring(7).TrimEnd(')').Split(", ").Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+	}
+
 	/// <summary>The lines of the last `show`.</summary>
 	public static string[] Screen(string output)
 	{
