@@ -13,12 +13,12 @@ public class GameStartTests
 			player.Save(10);
 			string output = player.Play("tap 10 10", "wait 1.5", Buttons + "[3]/close", "press Canvas/Confirm/Yes", "wait 1.5", "show",
 				"wait 4", "show", "press Canvas/Popup/Loading/Play", "wait 1", "show");
-			string[] parts = output.Split("scene: game\n");
-			string[] loading = Player.Screen("scene: game\n" + parts[parts.Length - 3]);
+			string[][] shows = Player.Shows(output);
+			string[] loading = shows[0];
 			Assert.Contains("button: Canvas/Popup/Loading/Play off", loading);
 			string tip = loading.Single(l => l.StartsWith("text: Canvas/Popup/Loading/Tips = ")).Split(" = ")[1];
 			Assert.Contains(tip, Define.TIPS);
-			Assert.Contains("button: Canvas/Popup/Loading/Play on", Player.Screen("scene: game\n" + parts[parts.Length - 2]));
+			Assert.Contains("button: Canvas/Popup/Loading/Play on", shows[1]);
 
 			string[] game = Player.Screen(output);
 			Assert.DoesNotContain(game, l => l.Contains("Loading"));
@@ -50,7 +50,7 @@ public class GameStartTests
 			player.Save(10);
 			string output = player.Play(Player.Join(Player.Enter(3), "press Canvas/Menu/Back", "wait 0.3", "show", "wait 1"));
 			Assert.Contains("analytics: event Retire Stage3  1", output);
-			string volume = Player.Screen(output.Substring(0, output.LastIndexOf("scene: select"))).Single(l => l.StartsWith("bgm:"));
+			string volume = Player.Shows(output)[0].Single(l => l.StartsWith("bgm:"));
 			Assert.Matches(@"bgm: Game volume 0\.[1-9]", volume);
 			Assert.Contains("scene: select", output.Substring(output.LastIndexOf("Retire")));
 		}

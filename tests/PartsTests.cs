@@ -14,7 +14,7 @@ public class PartsTests
 				"press Canvas/Panel/Panel0", "tap " + Player.Cell(5, 2), "show",
 				"tap " + Player.Cell(5, 3), "show",
 				"tap " + Player.Cell(5, 2), "show"));
-			string[][] shows = output.Split("scene: game\n").Skip(2).Select(s => s.Split('\n')).ToArray();
+			string[][] shows = Player.Shows(output);
 
 			// Picked and put on a cell, it waits for its direction.
 			Assert.Contains("image: Canvas/Panel/Panel0/cursor", shows[0]);

@@ -89,11 +89,19 @@ public sealed class Player : IDisposable
 		return line.Substring(7).TrimEnd(')').Split(", ").Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 	}
 
-	/// <summary>The lines of the last `show`.</summary>
-	public static string[] Screen(string output)
+	/// <summary>The screens that `show` printed, in order: each from its scene line to its bgm line.</summary>
+	public static string[][] Shows(string output)
 	{
 		string[] lines = output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-		int last = Array.FindLastIndex(lines, l => l.StartsWith("scene: ")) ;
-		return lines.Skip(last).ToArray();
+		var shows = new System.Collections.Generic.List<string[]>();
+		for (int i = 0; i < lines.Length; i++) {
+			if (!lines[i].StartsWith("bgm: ")) continue;
+			int start = Array.FindLastIndex(lines, i, l => l.StartsWith("scene: "));
+			shows.Add(lines.Skip(start).Take(i - start + 1).ToArray());
+		}
+		return shows.ToArray();
 	}
+
+	/// <summary>The lines of the last `show`.</summary>
+	public static string[] Screen(string output) { return Shows(output).Last(); }
 }

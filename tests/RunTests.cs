@@ -18,7 +18,7 @@ public class RunTests
 			player.Save(10);
 			string output = player.Play(Player.Join(Player.Enter(3), Player.Lay(0, 2, 3, "right"),
 				"press Canvas/Menu/Start", "wait 0.5", "show", "wait 1.9", "show", "press Canvas/Menu/Stop", "wait 0.1", "show"));
-			string[][] shows = output.Split("scene: game\n").Skip(2).Select(s => s.Split('\n')).ToArray();
+			string[][] shows = Player.Shows(output);
 			Assert.Contains("cube: (2.00, 0.00, 5.00)", shows[0]);
 			// Rolled down two cells, turned right on the arrow and rolled on.
 			float[] cube = Player.Cube(shows[1]);

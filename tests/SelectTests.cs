@@ -27,7 +27,7 @@ public class SelectTests
 			player.Save(10);
 			string output = player.Play("tap 10 10", "wait 1.5", "press " + Buttons + "[5]/close", "show",
 				"press Canvas/Confirm/Close", "show");
-			string[] open = Player.Screen(output.Substring(0, output.LastIndexOf("scene: select")));
+			string[] open = Player.Shows(output)[0];
 			Assert.Contains("popup: SelectPopup", open);
 			Assert.Contains("text: Canvas/Confirm/Message = STAGE05に挑戦しますか？", open);
 			Assert.DoesNotContain("popup: SelectPopup", Player.Screen(output));
