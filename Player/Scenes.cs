@@ -270,9 +270,23 @@ public static class Scenes
 
 	private static void Prefabs()
 	{
+		// The art's own scripts: the warp turns, the conveyor's belt scrolls.
+		Prefab(Define.PATH_PREFAB_WARP, () => {
+			GameObject go = Go("warp");
+			Add<RotateAnimation>(Go("dir", go)).Speed = 2;
+			return go;
+		});
+		Prefab(Define.PATH_PREFAB_CONVEYOR, () => {
+			GameObject go = Go("conveyor");
+			GameObject dir = Go("dir", go);
+			Add<MeshRenderer>(dir);
+			Add<TextureAnimation>(dir);
+			return go;
+		});
+
 		foreach (string path in new[] {
 			Define.PATH_PREFAB_START, Define.PATH_PREFAB_GOAL, Define.PATH_PREFAB_GOAL_STAMP, Define.PATH_PREFAB_ARROW,
-			Define.PATH_PREFAB_CONVEYOR, Define.PATH_PREFAB_TURN_RIGHT, Define.PATH_PREFAB_WARP, Define.PATH_PREFAB_DONTPUT,
+			Define.PATH_PREFAB_TURN_RIGHT, Define.PATH_PREFAB_DONTPUT,
 			Define.PATH_PREFAB_GHOST, Define.PATH_PREFAB_STAMP, Define.PATH_PREFAB_TRANSPARENT, Define.PATH_PREFAB_STAMP_GIMMICK,
 			Define.PATH_EFT_KIRA }) {
 			Piece(path);

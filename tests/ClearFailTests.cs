@@ -74,6 +74,7 @@ public class ClearFailTests
 			Assert.Contains("popup: Failed", failed);
 			Assert.Contains("ad: ADG rectangle show Common", output);
 			Assert.Contains("ad: interstitial Admob", output);
+			Assert.Contains("camera: (0.00, -0.50, 0.00) size 6.75", failed.Select(l => l.Replace("-0.00)", "0.00)")));
 
 			string[] retried = Player.Screen(output);
 			Assert.DoesNotContain(retried, l => l.StartsWith("popup:"));

@@ -53,6 +53,10 @@ public class GameStartTests
 			string volume = Player.Shows(output)[0].Single(l => l.StartsWith("bgm:"));
 			Assert.Matches(@"bgm: Game volume 0\.[1-9]", volume);
 			Assert.Contains("scene: select", output.Substring(output.LastIndexOf("Retire")));
+
+			// A cleared stage is left without it.
+			player.Save(10, 3);
+			Assert.DoesNotContain("Retire", player.Play(Player.Join(Player.Enter(3, "open"), "press Canvas/Menu/Back", "wait 1")));
 		}
 	}
 }

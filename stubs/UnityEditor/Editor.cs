@@ -16,7 +16,7 @@ namespace UnityEditor
 	public abstract class PropertyDrawer
 	{
 		public PropertyAttribute attribute { get; internal set; }
-		public virtual void OnGUI(Rect position, SerializedProperty property, GUIContent label) { }
+		public abstract void OnGUI(Rect position, SerializedProperty property, GUIContent label);
 
 		/// <summary>Host: draws one field of target with this drawer.</summary>
 		public void Draw(PropertyAttribute attr, UnityEngine.Object target, string field)

@@ -217,7 +217,7 @@ namespace UnityEngine
 		public void Call(string method, params object[] args) { Print(_Class + "." + method, args); }
 		public T Call<T>(string method, params object[] args) { Call(method, args); return (T)(object)this; }
 		public void CallStatic(string method, params object[] args) { Print(_Class + "." + method, args); }
-		public void Dispose() { }
+		public void Dispose() { Console.WriteLine("android: release " + _Class); }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

@@ -83,15 +83,16 @@ namespace UnityEngine.UI
 	public class ScrollRect : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 	{
 		public RectTransform content;
+		private bool _Dragging;
 
-		public virtual void OnBeginDrag(PointerEventData eventData) { }
+		public virtual void OnBeginDrag(PointerEventData eventData) { _Dragging = true; }
 
-		/// <summary>The content follows the finger up and down.</summary>
+		/// <summary>While dragged, the content follows the finger up and down.</summary>
 		public virtual void OnDrag(PointerEventData eventData)
 		{
-			if (content != null) content.localPosition += new Vector3(0, eventData.delta.y, 0);
+			if (_Dragging && content != null) content.localPosition += new Vector3(0, eventData.delta.y, 0);
 		}
 
-		public virtual void OnEndDrag(PointerEventData eventData) { }
+		public virtual void OnEndDrag(PointerEventData eventData) { _Dragging = false; }
 	}
 }
