@@ -60,7 +60,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 	}
 
 	public class ScriptableObject : Object
@@ -130,8 +129,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
 		public T[] GetComponents<T>() { return _Components.Where(c => c is T && !c._Destroyed).Cast<T>().ToArray(); }
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		/// <summary>Calls the named method, private ones too, on every script of the object.</summary>
 		public void SendMessage(string methodName, object value = null)
@@ -260,8 +257,7 @@ namespace UnityEngine
 			set { localRotation = _Parent == null ? value : Quaternion.Inverse(_Parent.rotation) * value; }
 		}
 
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }

@@ -10,16 +10,12 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; private set; }
-		public static float time { get; private set; }
-		public static int frameCount { get; private set; }
 
 		/// <summary>The frame step is 1 / Application.targetFrameRate (60 fps before one is set).</summary>
 		internal static void Advance()
 		{
 			int fps = Application.targetFrameRate > 0 ? Application.targetFrameRate : 60;
 			deltaTime = 1f / fps;
-			time += deltaTime;
-			frameCount++;
 		}
 	}
 
