@@ -10,7 +10,8 @@ public class SideTests
 		using (var player = new Player()) {
 			player.Save(10);
 			string output = player.Play(Player.Join(Player.Enter(3), "press Canvas/Menu/Hint", "show",
-				"press Canvas/Popup/HintVideo/Video", "wait 1", "show", "wait 3", "show"));
+				"press Canvas/Popup/HintVideo/Video", "wait 1", "show", "wait 3", "show",
+				"press Canvas/Popup/Hint/Close", "press Canvas/Menu/Hint", "press Canvas/Popup/HintVideo/Video", "wait 1", "show", "wait 3", "show"));
 			string[][] shows = Player.Shows(output);
 			Assert.Contains("popup: HintVideo", shows[0]);
 			Assert.Contains("text: Canvas/Popup/HintVideo/Message = " + Define.HINT_MESSAGE_SHARE.Replace("\n", "\\n"), shows[0]);
@@ -20,6 +21,11 @@ public class SideTests
 			Assert.Contains("image: Canvas/Popup/Hint/Image 1920x1080", shows[2]);
 			Assert.Contains("bgm: Game volume 1.00", shows[2]);
 			Assert.Contains("analytics: event Hint Stage3 Video 0", output);
+
+			// A second watch waits for a new video to load and be watched before the hint opens.
+			Assert.Contains(shows[3], l => l.StartsWith("bgm: Game paused"));
+			Assert.DoesNotContain("popup: Hint", shows[3]);
+			Assert.Contains("popup: Hint", shows[4]);
 		}
 	}
 
