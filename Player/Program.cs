@@ -72,8 +72,9 @@ public static class Program
 	private static GameObject OnScreen(string path)
 	{
 		GameObject go = Find(path);
-		if (go == null || !go.activeInHierarchy) Console.WriteLine("error: " + path + " is not on the screen");
-		return go != null && go.activeInHierarchy ? go : null;
+		if (go != null && go.activeInHierarchy) return go;
+		Console.WriteLine("error: " + path + " is not on the screen");
+		return null;
 	}
 
 	/// <summary>The nearest object from go up that has a handler of type T.</summary>
@@ -91,7 +92,7 @@ public static class Program
 		float[] n;
 		switch (command) {
 		case "wait":
-			Frames((int)Math.Round(Numbers(args)[0] * (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60)));
+			Frames((int)Math.Round(Numbers(args)[0] / Time.deltaTime));
 			break;
 		case "tap":
 			n = Numbers(args);
