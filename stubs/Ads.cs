@@ -1,5 +1,6 @@
-// Stand-ins for the game's ad wrappers (banner, half banner, interstitial, rectangles, game ad) and
-// the Adstir video ad: no ad network here, each prints what it was asked as "ad: ...".
+// Stand-ins for the game's ad wrappers (banner, half banner, interstitial, rectangles, game ad),
+// the Adstir video ad and Nend's NendAdInterstitial object: no ad network here, each prints what it
+// was asked as "ad: ..." (NendAdInterstitial only keeps its Instance).
 using System;
 using System.Collections;
 using UnityEngine;

@@ -12,7 +12,7 @@ using Xunit;
 /// </summary>
 public sealed class Player : IDisposable
 {
-	public readonly string Data = Path.Combine(Path.GetTempPath(), "magiccube-test-" + Guid.NewGuid().ToString("N"));
+	public readonly string Data = Path.Combine(Path.GetTempPath(), "puzzle-game-test-" + Guid.NewGuid().ToString("N"));
 
 	public Player() { Directory.CreateDirectory(Data); }
 

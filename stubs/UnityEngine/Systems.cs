@@ -84,7 +84,7 @@ namespace UnityEngine
 			{
 				string path = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
 				if (string.IsNullOrEmpty(path)) {
-					path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".magiccube");
+					path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".puzzle-game-data");
 				}
 				Directory.CreateDirectory(path);
 				return path;
