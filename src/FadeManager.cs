@@ -137,11 +137,12 @@ public class FadeManager : Singleton<FadeManager>
 
             // 指定のメソッドを実行する
             if (OnFinished != null) {
-                // The callback is cleared after one call so it does not fire again on later
-                // frames. That matters because FadeSec stays at or above FadeSecMax after the fade
-                // ends.
-                OnFinished();
+                // The callback is cleared before its call so it does not fire again on later
+                // frames, where FadeSec stays at or above FadeSecMax, and so a fade that it starts
+                // keeps its own callback.
+                Action func = OnFinished;
                 OnFinished = null;
+                func();
             }
         }
     }

@@ -203,7 +203,7 @@ public class PanelManager : Singleton<PanelManager>
 		// highlight is dropped.
 		if (Input.touchCount >= 2) {
 			_SelectingObject.SetActive(false);
-			_SelectingObjectPos = null;
+			RestoreFloorState();
 			_PanelArrow.SetActive(false);
 			return;
 		}
