@@ -76,9 +76,11 @@ public class CameraShake : MonoBehaviour
 	{
 		_Update = UpdateShake;
 
-		// A shake started during another shake saves the already offset position, which is then
-		// restored at the end.
-		_SavePosition = transform.position;
+		// A shake started during another shake keeps the position saved by the first one, so the
+		// camera still returns there at the end.
+		if (_LifeTime == 0.0f) {
+			_SavePosition = transform.position;
+		}
 		
 		_LowRangeY = _SavePosition.y - _Range;
 		_MaxRangeY = _SavePosition.y + _Range;

@@ -94,6 +94,8 @@ public class Hint : PopupBase {
 
         // 戻す
         Camera.targetTexture = null;
+        RenderTexture.active = null;
+        Destroy(render);
         // Restoring the camera before the stage reset gives the player the normal view.
         Camera.orthographicSize = cam_size;
         Camera.transform.localPosition = cam_pos;

@@ -19,6 +19,9 @@ public class ParsePushReceiver : MonoBehaviour
 			AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity");
 			
 			helper.CallStatic("handleParsePushNotificationReceived", activity, args.StringPayload);
+			activity.Dispose();
+			player.Dispose();
+			helper.Dispose();
 		};
 	}
 

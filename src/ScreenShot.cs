@@ -129,6 +129,8 @@ public class ScreenShot : PopupBase
 	public override void OnClose()
 	{
 		base.OnClose();
+		Destroy( SS.sprite.texture );
+		Destroy( SS.sprite );
 		SoundManager.Instance.PlaySe( SoundManager.Se.Cancel );
 	}
 }
