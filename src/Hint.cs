@@ -62,6 +62,7 @@ public class Hint : PopupBase {
             // The file name comes from the stage number, for example Stage5.png, and an existing
             // file is overwritten.
             File.WriteAllBytes(string.Format(Define.PATH_STAGE_THUMBNAIL, Singleton<StageManager>.Instance.StageNo), tex_thumbnail.EncodeToPNG());
+            Destroy(tex_thumbnail);
         }
 
 		// One frame between each step lets the scene apply changes before the next render.
