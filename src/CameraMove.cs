@@ -87,15 +87,15 @@ public class CameraMove : MonoBehaviour
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit = new RaycastHit();
 
-			// A press that starts on layer 12, or on layer 10 while a panel is selected, blocks
-			// camera panning until the button is released.
-			if (Physics.Raycast(ray, out hit, Mathf.Infinity, (1 << 12)))
+			// A press that starts on the panel UI, or on a tap dummy while a panel is selected,
+			// blocks camera panning until the button is released.
+			if (Physics.Raycast(ray, out hit, Mathf.Infinity, (int)Define.Layout.PanelUI))
 			{
 				_IsDisableArea = true;
 			}
 			else if
 			(
-				Physics.Raycast(ray, out hit, Mathf.Infinity, (1 << 10)) &&
+				Physics.Raycast(ray, out hit, Mathf.Infinity, (int)Define.Layout.TapDummy) &&
 				Singleton<PanelManager>.Instance.IsSelecting
 			)
 			{
@@ -109,7 +109,7 @@ public class CameraMove : MonoBehaviour
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit = new RaycastHit();
 			
-			if (Physics.Raycast(ray, out hit, Mathf.Infinity, ((1 << 12) | (1 << 10))))
+			if (Physics.Raycast(ray, out hit, Mathf.Infinity, (int)Define.Layout.PanelArea))
 			{
 				if(!_IsDisableArea)	
 				{

@@ -251,9 +251,9 @@ public class PanelManager : Singleton<PanelManager>
 			}
 		});
 
-		// Layers 10 and 12 carry floor taps and the GamePanel; a hit on GamePanel ends the frame
-		// quietly so spawn cells stay usable.
-		if (Physics.Raycast( r, out hit, float.PositiveInfinity, 1<<10 | 1<<12 )) {
+		// The panel area layers carry floor taps and the GamePanel; a hit on GamePanel ends the
+		// frame quietly so spawn cells stay usable.
+		if (Physics.Raycast( r, out hit, float.PositiveInfinity, (int)Define.Layout.PanelArea )) {
 			var obj = hit.collider.gameObject;
 			var pos = new Position( (int)obj.transform.position.x, (int)obj.transform.position.z );
 
@@ -378,7 +378,7 @@ public class PanelManager : Singleton<PanelManager>
 		var hit = new RaycastHit();
 
 		//矢印タップ
-		if (Physics.Raycast( r, out hit, float.PositiveInfinity, 1<<11 )) {
+		if (Physics.Raycast( r, out hit, float.PositiveInfinity, (int)Define.Layout.ArrowPanel )) {
 			if (Input.GetMouseButtonUp(0)) {
 				int i = -1;
 				switch (hit.collider.gameObject.name) {
@@ -451,10 +451,10 @@ public class PanelManager : Singleton<PanelManager>
 					_ArrowCancelOldPos = Input.mousePosition;
 				}
 				else if (Input.GetMouseButtonUp(0)) {
-					// A tap that moves 10 px or less and is not over layer 12 cancels the
+					// A tap that moves 10 px or less and is not over the panel UI cancels the
 					// direction choice and goes back to the preview; a longer drag counts as
 					// camera movement.
-					if (_ArrowCancelDistance <= 10.0f && false == Physics.Raycast(r, out hit, float.PositiveInfinity, 1<<12)) {
+					if (_ArrowCancelDistance <= 10.0f && false == Physics.Raycast(r, out hit, float.PositiveInfinity, (int)Define.Layout.PanelUI)) {
 						/// 置けそうなところに配置して、矢印をタップせずに放すと配置キャンセル
 						_SelectingObject.SetActive(false);
 						_Update = UpdatePut;
@@ -527,7 +527,7 @@ public class PanelManager : Singleton<PanelManager>
 		var r = Camera.main.ScreenPointToRay( Input.mousePosition );
 		var hit = new RaycastHit();
 
-		if (Physics.Raycast( r, out hit, float.PositiveInfinity, 1<<10 | 1<<12 )) {
+		if (Physics.Raycast( r, out hit, float.PositiveInfinity, (int)Define.Layout.PanelArea )) {
 			if (Input.GetMouseButtonUp(0)) {
 				var obj = hit.collider.gameObject;
 

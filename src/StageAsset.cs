@@ -17,8 +17,8 @@ public class StageAsset : ScriptableObject
 	public class PanelData
 	{
 		/// <summary>
-		/// The count of one part type; StageManager reads index 5 to decide whether a stage is
-		/// stamp-only.
+		/// The count of one part type, indexed by Define.Panel; StageManager reads the Stamp entry
+		/// to decide whether a stage is stamp-only.
 		/// </summary>
 		public int num;
 

@@ -59,9 +59,8 @@ public class StageManager : Singleton<StageManager>
 					_StageSource[y, x] = asset.Data.Floor[y * Define.FLOOR_X + x].Type;
 				}
 			}
-			// A stage is stamp-only when the panel at index 5 has a count above zero; CreateStage
-			// passes 5 for stamp parts.
-			IsStamp		= (asset.Data.Panel[5].num > 0);
+			// A stage is stamp-only when it has stamp panels to place.
+			IsStamp		= (asset.Data.Panel[(int)Define.Panel.Stamp].num > 0);
 			IsBombCube	= asset.Data.IsBombCube;
 
 			// パネルデータ読み込み
@@ -79,7 +78,7 @@ public class StageManager : Singleton<StageManager>
 					_StageSource[y, x] = asset.Data.Floor[y * Define.FLOOR_X + x].Type;
 				}
 			}
-			IsStamp = (asset.Data.Panel[5].num > 0);
+			IsStamp = (asset.Data.Panel[(int)Define.Panel.Stamp].num > 0);
 			IsBombCube = asset.Data.IsBombCube;
 
 			// パネルデータ読み込み
@@ -258,9 +257,7 @@ public class StageManager : Singleton<StageManager>
 				case Define.Gimmick.TurnRight:
 					GameObject obj = Instantiate(prefabTurnRight, v, Quaternion.identity) as GameObject;
 					obj.transform.parent = list.transform;
-					// The first argument is the panel index for this part type: arrows 0,
-					// conveyors 1, warps 2, turn 3, ghosts 4, stamps 5.
-					PanelManager.Instance.PutObject(3, pos, obj);
+					PanelManager.Instance.PutObject((int)Define.Panel.TurnRight, pos, obj);
 					ChangeFloorState(floor, true);
 					break;
 
@@ -273,7 +270,7 @@ public class StageManager : Singleton<StageManager>
 					// The four directions are consecutive enum values, so the offset from ArrowUp
 					// times 90 gives the rotation: Up 0, Right 90, Down 180, Left 270 degrees.
 					obj.transform.GetChild(0).rotation = Quaternion.AngleAxis((_Stage[y, x] - Define.Gimmick.ArrowUp) * 90.0f, Vector3.up);
-					PanelManager.Instance.PutObject(0, pos, obj);
+					PanelManager.Instance.PutObject((int)Define.Panel.Arrow, pos, obj);
 					ChangeFloorState(floor, true);
 					break;
 
@@ -322,14 +319,14 @@ public class StageManager : Singleton<StageManager>
 					obj = Instantiate(prefabConveyor, v, Quaternion.identity) as GameObject;
 					obj.transform.parent = list.transform;
 					obj.transform.GetChild(0).rotation = Quaternion.AngleAxis((_Stage[y, x] - Define.Gimmick.ConveyorUp) * 90.0f, Vector3.up);
-					PanelManager.Instance.PutObject(1, pos, obj);
+					PanelManager.Instance.PutObject((int)Define.Panel.Conveyor, pos, obj);
 					ChangeFloorState(floor, true);
 					break;
 
 				case Define.Gimmick.Warp:
 					obj = Instantiate(prefabWarp, v, Quaternion.identity) as GameObject;
 					obj.transform.parent = list.transform;
-					PanelManager.Instance.PutObject(2, pos, obj);
+					PanelManager.Instance.PutObject((int)Define.Panel.Warp, pos, obj);
 					ChangeFloorState(floor, true);
 					break;
 
@@ -340,14 +337,14 @@ public class StageManager : Singleton<StageManager>
 					obj = Instantiate(prefabGhost, v, Quaternion.identity) as GameObject;
 					obj.transform.parent = list.transform;
 					obj.transform.GetChild(0).rotation = Quaternion.AngleAxis((_Stage[y, x] - Define.Gimmick.GhostUp) * 90.0f, Vector3.up);
-					PanelManager.Instance.PutObject(4, pos, obj);
+					PanelManager.Instance.PutObject((int)Define.Panel.Ghost, pos, obj);
 					ChangeFloorState(floor, true);
 					break;
 
 				case Define.Gimmick.Stamp:
 					obj = Instantiate(prefabStamp, v, Quaternion.identity) as GameObject;
 					obj.transform.parent = list.transform;
-					PanelManager.Instance.PutObject(5, pos, obj);
+					PanelManager.Instance.PutObject((int)Define.Panel.Stamp, pos, obj);
 					ChangeFloorState(floor, true);
 					break;
 
