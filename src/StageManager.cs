@@ -252,7 +252,7 @@ public class StageManager : Singleton<StageManager>
 				GameObject floor = GetFloorObject(pos);
 
 				// パーツ追加
-				Vector3 v = new Vector3((float)x, 0.0f, (float)y);
+				Vector3 v = new Vector3(x, 0.0f, y);
 				switch(_Stage[y, x]) {
 				case Define.Gimmick.TurnRight:
 					GameObject obj = Instantiate(prefabTurnRight, v, Quaternion.identity) as GameObject;
@@ -506,7 +506,7 @@ public class StageManager : Singleton<StageManager>
 	{
 		// Assumes the cell holds a Ghost part; the offset from GhostUp gives Up, Right, Down, Left
 		// in that order.
-		return (Define.Direction)((int)_Stage[pos.Y, pos.X] - (int)Define.Gimmick.GhostUp);
+		return (Define.Direction)(_Stage[pos.Y, pos.X] - Define.Gimmick.GhostUp);
 	}
 
 	/**

@@ -59,7 +59,7 @@ public class TutorialText : MonoBehaviour {
 				_FinishedDisplay = true;
 				if( _IsArrow ) _Arrow.SetActive(true);
 			}
-			string tmp = _Message.Substring(0,(int)i);
+			string tmp = _Message.Substring(0,i);
 			int pos = tmp.LastIndexOf("<");
 			// If the cut ends right on a "<", jump ahead past the next "</...>" closing tag so a
 			// half-written rich-text tag is never displayed.

@@ -25,7 +25,7 @@ public class Utility {
 		// Corrects Y by the ratio of the new height/width aspect to the base one. For example, at
 		// a base of 1080/1920 and a 1440/2560 screen, the ratios are equal and Y is unchanged.
 		float baseAspect = Define.BASE_SCREEN_HEIGHT/Define.BASE_SCREEN_WIDTH;
-		float newAspect = (float)Resolution.height/(float)Resolution.width;
+		float newAspect = (float)Resolution.height/Resolution.width;
 		float scale = y/baseAspect;
 		return scale*newAspect;
 	}
