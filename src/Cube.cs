@@ -470,25 +470,25 @@ public class Cube : MonoBehaviour
 		switch (_Dir)
 		{
 			case Define.Direction.Up:
-				// The world roll axis is turned into the mesh's local space, because the rotation
-				// at 460 is applied in local space and the mesh is already tilted from earlier
+				// The world roll axis is turned into the mesh's local space, because UpdateMove
+				// applies the rotation in local space and the mesh is already tilted from earlier
 				// rolls.
-				dir = _Mesh.worldToLocalMatrix * Vector3.right;
+				_RollAxis = _Mesh.worldToLocalMatrix * Vector3.right;
 				break;
 			case Define.Direction.Down:
-				dir = _Mesh.worldToLocalMatrix * Vector3.left;
+				_RollAxis = _Mesh.worldToLocalMatrix * Vector3.left;
 				break;
 			case Define.Direction.Right:
-				dir = _Mesh.worldToLocalMatrix * Vector3.back;
+				_RollAxis = _Mesh.worldToLocalMatrix * Vector3.back;
 				break;
 			case Define.Direction.Left:
-				dir = _Mesh.worldToLocalMatrix * Vector3.forward;
+				_RollAxis = _Mesh.worldToLocalMatrix * Vector3.forward;
 				break;
 		}
-		dir = dir.normalized;
+		_RollAxis = _RollAxis.normalized;
 		_IsSoundMove = false;
 	}
-	private Vector3 dir;
+	private Vector3 _RollAxis;
 	private void UpdateMove()
 	{
 		var deltaOld = _MoveDelta;
@@ -496,7 +496,7 @@ public class Cube : MonoBehaviour
 		var curveValue = Curve.Evaluate(_MoveDelta);
 		var deltaTime = _MoveDelta - deltaOld;
 		// deltaTime sums to exactly 1 per roll, so the mesh turns exactly 90 degrees.
-		_Mesh.localRotation *= Quaternion.AngleAxis(deltaTime * 90f, dir);
+		_Mesh.localRotation *= Quaternion.AngleAxis(deltaTime * 90f, _RollAxis);
 		// The root is turned to face _Dir just long enough for Translate to move it along that
 		// heading, then reset so the root keeps no rotation.
 		transform.localRotation = Quaternion.Euler(0f, (int)_Dir * 90f, 0f);
@@ -669,7 +669,7 @@ public class Cube : MonoBehaviour
 			// warp-in animation.
 			if (_WarpPos.X < 0 || _WarpPos.Y < 0)
 			{
-				_UpdateWarp = UpdateWarpFaild;
+				_UpdateWarp = UpdateWarpFailed;
 				_Mesh.gameObject.SetActive(false);
 				Failed();
 			}
@@ -700,7 +700,7 @@ public class Cube : MonoBehaviour
 			_Animator.SetBool("IsWarpOut", false);
 		}
 	}
-	private void UpdateWarpFaild()
+	private void UpdateWarpFailed()
 	{
 
 	}

@@ -27,13 +27,13 @@ public class PanelManager : Singleton<PanelManager>
 			this.IndexPanel = index;
 			this.Pos = pos;
 			this.Obj = obj;
-			this._RemoveCallback = cb;
+			this.RemoveCallback = cb;
 		}
 
 		public int IndexPanel {get; set;}
 		public Position Pos {get; set;}
 		public GameObject Obj {get; set;}
-		public System.Action _RemoveCallback { get; set; }
+		public System.Action RemoveCallback { get; set; }
 	};
 	/// <summary>
 	/// Placement history in order placed; RemoveObject and RemoveAll use it to return stock and
@@ -626,8 +626,8 @@ public class PanelManager : Singleton<PanelManager>
 		if (remove != null) {
 			Panel[ remove.IndexPanel ].num++;
 
-			if (remove._RemoveCallback != null)
-				remove._RemoveCallback();
+			if (remove.RemoveCallback != null)
+				remove.RemoveCallback();
 			index = remove.IndexPanel;
 			Destroy( remove.Obj );
 			_PutList.Remove( remove );
@@ -643,8 +643,8 @@ public class PanelManager : Singleton<PanelManager>
 	{
 		foreach (var p in _PutList) {
 			Panel[ p.IndexPanel ].num++;
-			if (p._RemoveCallback != null)
-				p._RemoveCallback();
+			if (p.RemoveCallback != null)
+				p.RemoveCallback();
 			if (p.Obj != null)
 				Destroy( p.Obj );
 		}

@@ -168,7 +168,7 @@ public class SaveManager : Singleton<SaveManager>
 	{
 		Stage[stage_no].IsClear = true;
 
-		bool isReleaseMonster = false;
+		bool isReleaseNext = false;
 
 		int count = 0;
 		// Stages are grouped by tens. Stage 23 gives group 2, covering 21 to 30.
@@ -192,11 +192,11 @@ public class SaveManager : Singleton<SaveManager>
 					Stage[i].IsReleased = true;
 				}
 
-				isReleaseMonster = true;
+				isReleaseNext = true;
 
 				// The popup is skipped when the released range goes past MAX_STAGE.
 				if ( start > Define.MAX_STAGE || end > Define.MAX_STAGE ) {
-					isReleaseMonster = false;
+					isReleaseNext = false;
 				}
 			}
 		}
@@ -204,7 +204,7 @@ public class SaveManager : Singleton<SaveManager>
 		// Saved before the popup so the release is kept whatever happens next.
 		Save();
 
-		if ( isReleaseMonster ) {
+		if ( isReleaseNext ) {
 			StartCoroutine( ShowPopup( group, start, end ) );
 		}
 	}

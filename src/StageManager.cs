@@ -516,8 +516,8 @@ public class StageManager : Singleton<StageManager>
 	{
 		// 落とし穴なら
 		if(_Stage[pos.Y, pos.X] == Define.Gimmick.Fall) {
-			GameObject[] tmpFall = GameObject.FindGameObjectsWithTag(Define.Tag.FloorFall.ToString());
-			foreach(GameObject obj in tmpFall) {
+			GameObject[] fallFloors = GameObject.FindGameObjectsWithTag(Define.Tag.FloorFall.ToString());
+			foreach(GameObject obj in fallFloors) {
 				if(obj.GetComponent<FloorFall>().Pos != pos) continue;
 				// After the pit tile falls, the cell becomes None, so it reads as no floor.
 				obj.SendMessage("SendMessageFall");
