@@ -153,7 +153,7 @@ public class Define
     /// <summary>
     /// レコメンド　テキスト
     /// </summary>
-    public static readonly string TEXT_RECOMAND_SHARE = "プレイありがとうございます！\n楽しさをSNSアイコンをタップして友達に広めよう！";
+    public static readonly string TEXT_RECOMMEND_SHARE = "プレイありがとうございます！\n楽しさをSNSアイコンをタップして友達に広めよう！";
 
     /// <summary>
     /// レビュー　テキスト

@@ -159,7 +159,7 @@ public class PanelManager : Singleton<PanelManager>
 	}
 
 	/**
-	 * @breif 配置用オブジェクト作成
+	 * @brief 配置用オブジェクト作成
 	 */
 	void CreatePutObject()
 	{

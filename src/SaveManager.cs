@@ -223,7 +223,7 @@ public class SaveManager : Singleton<SaveManager>
 			case 1: {
 				// The share alert is waited on before the release alert is shown. Groups 0 and 2
 				// do not wait.
-				UIManager.Instance.ShowAlert( Define.TEXT_RECOMAND_SHARE, "OK" ); 
+				UIManager.Instance.ShowAlert( Define.TEXT_RECOMMEND_SHARE, "OK" ); 
 				while ( UIManager.Instance.IsShowAlert ) {
 					yield return new WaitForEndOfFrame();
 				}
