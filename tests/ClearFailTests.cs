@@ -5,7 +5,7 @@ using Xunit;
 public class ClearFailTests
 {
 	[Fact]
-	public void J8_ReachingTheGoalOpensTheClearPopupSavesAndNextOpensTheNextStage()
+	public void ReachingTheGoalOpensTheClearPopupSavesAndNextOpensTheNextStage()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -64,7 +64,7 @@ public class ClearFailTests
 	}
 
 	[Fact]
-	public void J9_FallingOffOpensTheFailedPopupWithItsAdAndRetryStopsTheRun()
+	public void FallingOffOpensTheFailedPopupWithItsAdAndRetryStopsTheRun()
 	{
 		using (var player = new Player()) {
 			player.Save(10);

@@ -7,7 +7,7 @@ public class GameStartTests
 	private const string Buttons = "press Canvas/Scroll/Content/StageSelectButton(Clone)";
 
 	[Fact]
-	public void J5_AStageOpensOnTheLoadingScreenThenPlays()
+	public void AStageOpensOnTheLoadingScreenThenPlays()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -32,7 +32,7 @@ public class GameStartTests
 	}
 
 	[Fact]
-	public void J5_AStageWithNoDataPlaysStageZero()
+	public void AStageWithNoDataPlaysStageZero()
 	{
 		using (var player = new Player()) {
 			player.Save(20);
@@ -44,7 +44,7 @@ public class GameStartTests
 	}
 
 	[Fact]
-	public void J15_BackFromAnUnclearedStageReportsTheRetireAndFadesTheMusic()
+	public void BackFromAnUnclearedStageReportsTheRetireAndFadesTheMusic()
 	{
 		using (var player = new Player()) {
 			player.Save(10);

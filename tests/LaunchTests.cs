@@ -5,7 +5,7 @@ using Xunit;
 public class LaunchTests
 {
 	[Fact]
-	public void J1_LaunchStartsTheSdksMakesTheThumbnailFolderAndOpensTheTitle()
+	public void LaunchStartsTheSdksMakesTheThumbnailFolderAndOpensTheTitle()
 	{
 		using (var player = new Player()) {
 			string output = player.Play();
@@ -17,7 +17,7 @@ public class LaunchTests
 	}
 
 	[Fact]
-	public void J1_AdtechStudioReportCarriesTheValuesSetBeforeIt()
+	public void AdtechStudioReportCarriesTheValuesSetBeforeIt()
 	{
 		using (var player = new Player()) {
 			string output = player.Play();
@@ -28,7 +28,7 @@ public class LaunchTests
 	}
 
 	[Fact]
-	public void J17_FirstStartWritesTheSaveFileAndALaterStartReadsIt()
+	public void FirstStartWritesTheSaveFileAndALaterStartReadsIt()
 	{
 		using (var player = new Player()) {
 			player.Play();

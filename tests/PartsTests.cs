@@ -6,7 +6,7 @@ public class PartsTests
 	// Stage 5: one arrow in stock, start (8, 2) rolling left, goal (5, 6), no part on (4, 2).
 
 	[Fact]
-	public void J6_PickedPartIsLaidTurnedAndTakenBack()
+	public void PickedPartIsLaidTurnedAndTakenBack()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -32,7 +32,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void J6_ACellThatTakesNoPartRefusesIt()
+	public void ACellThatTakesNoPartRefusesIt()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -44,7 +44,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void J6_PressingThePickedPanelAgainCancels()
+	public void PressingThePickedPanelAgainCancels()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -56,7 +56,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void J6_ResetClearsTheLaidParts()
+	public void ResetClearsTheLaidParts()
 	{
 		using (var player = new Player()) {
 			player.Save(10);

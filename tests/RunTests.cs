@@ -12,7 +12,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void J7_StartDropsTheCubeOnTheStartTileItRollsAndStopPutsThePartsBack()
+	public void StartDropsTheCubeOnTheStartTileItRollsAndStopPutsThePartsBack()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -46,7 +46,7 @@ public class RunTests
 
 	[Theory]
 	[MemberData(nameof(Gimmicks))]
-	public void J7_EachGimmickCarriesTheCubeToTheGoal(int stage, string[] lay, string seen)
+	public void EachGimmickCarriesTheCubeToTheGoal(int stage, string[] lay, string seen)
 	{
 		string[] screen = Run(stage, lay);
 		Assert.Contains("popup: Clear", screen);

@@ -6,7 +6,7 @@ public class SelectTests
 	private const string Buttons = "Canvas/Scroll/Content/StageSelectButton(Clone)";
 
 	[Fact]
-	public void J4_StageSelectShowsSeventyButtonsWithTheSavesStatesAndLocks()
+	public void StageSelectShowsSeventyButtonsWithTheSavesStatesAndLocks()
 	{
 		using (var player = new Player()) {
 			player.Save(20, 2);
@@ -21,7 +21,7 @@ public class SelectTests
 	}
 
 	[Fact]
-	public void J4_ConfirmPopupOpensTheStageOrCloses()
+	public void ConfirmPopupOpensTheStageOrCloses()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -39,7 +39,7 @@ public class SelectTests
 	}
 
 	[Fact]
-	public void J4_LockedStageButtonDoesNothing()
+	public void LockedStageButtonDoesNothing()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -49,7 +49,7 @@ public class SelectTests
 	}
 
 	[Fact]
-	public void J4_BackGoesToTheTitleAndReviewOpensTheStorePage()
+	public void BackGoesToTheTitleAndReviewOpensTheStorePage()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -61,7 +61,7 @@ public class SelectTests
 	}
 
 	[Fact]
-	public void J4_AShortSwipeOnAButtonIsATapAndALongOneIsNot()
+	public void AShortSwipeOnAButtonIsATapAndALongOneIsNot()
 	{
 		using (var player = new Player()) {
 			player.Save(10);

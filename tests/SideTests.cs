@@ -5,7 +5,7 @@ using Xunit;
 public class SideTests
 {
 	[Fact]
-	public void J11_WatchingTheVideoPausesTheMusicAndOpensTheHintImage()
+	public void WatchingTheVideoPausesTheMusicAndOpensTheHintImage()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -30,7 +30,7 @@ public class SideTests
 	}
 
 	[Fact]
-	public void J11_SharingUnlocksTheHintForGood()
+	public void SharingUnlocksTheHintForGood()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -47,7 +47,7 @@ public class SideTests
 	}
 
 	[Fact]
-	public void J12_ScreenshotIsWrittenShownAndShared()
+	public void ScreenshotIsWrittenShownAndShared()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -71,7 +71,7 @@ public class SideTests
 	}
 
 	[Fact]
-	public void J13_ClearAndHintPopupsShareTheStageWithItsThumbnail()
+	public void ClearAndHintPopupsShareTheStageWithItsThumbnail()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -91,7 +91,7 @@ public class SideTests
 	}
 
 	[Fact]
-	public void J14_DragPansPinchZoomsWithinTheLimitsAndSpaceShakes()
+	public void DragPansPinchZoomsWithinTheLimitsAndSpaceShakes()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -111,7 +111,7 @@ public class SideTests
 	}
 
 	[Fact]
-	public void J16_PushIsHandedToTheNativeHelper()
+	public void PushIsHandedToTheNativeHelper()
 	{
 		using (var player = new Player()) {
 			Assert.Contains("android: com.parse.ParsePushUnityHelper.handleParsePushNotificationReceived(com.unity3d.player.UnityPlayer.currentActivity, hello there)",
@@ -120,7 +120,7 @@ public class SideTests
 	}
 
 	[Fact]
-	public void J17_InspectorButtonsSaveLoadAndReset()
+	public void InspectorButtonsSaveLoadAndReset()
 	{
 		using (var player = new Player()) {
 			player.Save(10, 2);

@@ -4,7 +4,7 @@ using Xunit;
 public class TitleTests
 {
 	[Fact]
-	public void J2_TapOnANewSaveStartsTheTutorialStage()
+	public void TapOnANewSaveStartsTheTutorialStage()
 	{
 		using (var player = new Player()) {
 			string[] screen = Player.Screen(player.Play("tap 960 540", "wait 1", "show"));
@@ -14,7 +14,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J2_TapWithStageOneClearedOpensStageSelect()
+	public void TapWithStageOneClearedOpensStageSelect()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -23,7 +23,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J2_TitleFadesInAgainAfterStageSelectAndTakesTaps()
+	public void TitleFadesInAgainAfterStageSelectAndTakesTaps()
 	{
 		using (var player = new Player()) {
 			player.Save(10);
@@ -33,7 +33,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J2_ReviewButtonOpensTheReviewDialog()
+	public void ReviewButtonOpensTheReviewDialog()
 	{
 		using (var player = new Player()) {
 			string output = player.Play("press Canvas/Review", "answer 1");
@@ -43,7 +43,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J2_OpenAllStagesReleasesOneToSeventyInTheSave()
+	public void OpenAllStagesReleasesOneToSeventyInTheSave()
 	{
 		using (var player = new Player()) {
 			player.Play("press Canvas/OpenAll");
@@ -53,7 +53,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J3_SoundToggleIsSavedAndMutesTheMusic()
+	public void SoundToggleIsSavedAndMutesTheMusic()
 	{
 		using (var player = new Player()) {
 			string[] off = Player.Screen(player.Play("wait 1", "press Canvas/SoundOn", "wait 0.5", "show"));

@@ -12,7 +12,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void J10_StageOneIsPlayedFromItsFirstMessageToItsLast()
+	public void StageOneIsPlayedFromItsFirstMessageToItsLast()
 	{
 		using (var player = new Player()) {
 			string output = player.Play(Player.Join(
@@ -43,7 +43,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void J10_EachGimmickStageOpensItsExplanationAndItCloses()
+	public void EachGimmickStageOpensItsExplanationAndItCloses()
 	{
 		using (var player = new Player()) {
 			player.Save(70);
